@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class EffectPlay : MonoBehaviour {
+
+    /// <summary>
+    /// Loads and instantiates on every call without pooling. A default scale is Vector3.zero, so
+    /// callers must pass a scale for the effect to be visible.
+    /// </summary>
+    public static EffectPlay PlayEffect(string name, float time, Transform partner, Vector3 pos, Vector3 scal = default(Vector3), int renderQueue = 3000) {
+        GameObject go = GameObject.Instantiate(Resources.Load("Game/effect/" + name) as GameObject, partner) as GameObject;
+        go.transform.localScale = scal;
+        go.transform.localPosition = pos;
+        EffectPlay effectPlay = go.AddComponent<EffectPlay>();
+
+        effectPlay.Init(time);
+
+        Renderer[] reders = go.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0, length = reders.Length; i < length; i++) {
+            // Accessing .material creates a per-renderer material copy so the render queue change
+            // touches only this instance.
+            reders[i].material.renderQueue = renderQueue;
+        }
+
+        return effectPlay;
+    }
+
+    private void Init(float time) {
+        // time of 0 or less keeps the effect until Destroy is called.
+        if (time > 0) {
+            Invoke("Destroy", time);
+        }
+    }
+
+    public void Destroy(int delay = 0) {
+        if (delay > 0) {
+            Invoke("Destroy", delay);
+        }
+        else {
+            GameObject.Destroy(gameObject);
+        }
+    }
+
+
+    public void Destroy() {
+        GameObject.Destroy(gameObject);
+    }
+}

@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shares Resources.LoadAsync requests by name and pools finished request objects for reuse.
+/// </summary>
+public class ResourcesLoadManager
+{
+    static List<UILoadData> loadingReqList = new List<UILoadData>();
+    static List<UILoadData> freeLoadDatas = new List<UILoadData>();
+    public delegate void UILoadCompleteFun(GameObject obj,string url);
+    public delegate void UILoadProgressFun(float value);
+
+    public static void Load(string name, UILoadCompleteFun completeFun, GameObject partner = null, UILoadProgressFun progressFun = null)
+    {
+        // Without a completion callback no load is started at all.
+        if (completeFun == null) return;
+
+        UILoadData req = null;
+        for (int i = 0, len = loadingReqList.Count; i < len; i++)
+        {
+            req = loadingReqList[i];
+            if (req.name != name) { req = null; }
+            else
+            {
+                break;
+            }
+        }
+        if (req == null)
+        {
+            // A pooled request object is reused from the end of the free list.
+            int tiaoshu = freeLoadDatas.Count - 1;
+            if(tiaoshu >= 0)
+            {
+                req = freeLoadDatas[tiaoshu];
+                freeLoadDatas.RemoveAt(tiaoshu);
+            }else
+            {
+                req = new UILoadData();
+            }
+            loadingReqList.Add(req);
+        }
+        req.name = name;
+        if (completeFun != null && req.completeFuns.IndexOf(completeFun) == -1)
+        {
+            req.completeFuns.Add(completeFun);
+        }
+        if (progressFun != null && req.progressFuns.IndexOf(progressFun) == -1)
+        {
+            req.progressFuns.Add(progressFun);
+        }
+
+        if (partner != null) req.partners.Add(partner);
+        // Load starts again even when a request with the same name is already pending.
+        req.Load();
+    }
+
+    static int countInt = 0;
+    static UILoadData fUpdateData;
+    //最重要的更新显示
+    public static void Update()
+    {
+        countInt = 0;
+        while (loadingReqList.Count > countInt)
+        {
+            fUpdateData = loadingReqList[countInt];
+            // An entry that finishes is removed without advancing countInt, so the next entry is
+            // checked at the same index.
+            if (fUpdateData.CheackLoadProgress())
+            {
+                fUpdateData.Clear();
+                freeLoadDatas.Add(fUpdateData);
+                loadingReqList.RemoveAt(countInt);
+            }
+            else
+            {
+                countInt++;
+            }
+        }
+    }
+}
+
+class UILoadData
+{
+    public string name;
+    public ResourceRequest req;
+    ResourcesLoadManager.UILoadCompleteFun funcompleteFun;
+    ResourcesLoadManager.UILoadProgressFun progressFun;
+    GameObject partner;
+
+    public List<GameObject> partners = new List<GameObject>();
+    public List<ResourcesLoadManager.UILoadCompleteFun> completeFuns = new List<ResourcesLoadManager.UILoadCompleteFun>();
+    public List<ResourcesLoadManager.UILoadProgressFun> progressFuns = new List<ResourcesLoadManager.UILoadProgressFun>();
+
+    public void Load()
+    {
+        req = Resources.LoadAsync(name);
+    }
+
+    public bool CheackLoadProgress()
+    {
+        if (req != null)
+        {
+            if (progressFuns.Count > 0)
+            {
+                for (int i = 0, len = progressFuns.Count; i < len; i++)
+                {
+                    progressFun = progressFuns[i];
+                    // A delegate whose Target is null is skipped, so static methods are never
+                    // called back.
+                    if (progressFun.Target != null)
+                    {
+                        progressFun(req.progress);
+                    }
+                }
+            }
+            if (req.isDone && req.progress >= 1f)
+            {
+                if (partners.Count > 0)
+                {
+                    for (int i = 0, len = partners.Count; i < len; i++)
+                    {
+                        partner = partners[i];
+                        if (partner != null)
+                        {
+                            NGUITools.AddChild(partner, req.asset as GameObject);
+                        }
+                    }
+                }
+                if (completeFuns.Count > 0)
+                {
+                    for (int i = 0, len = completeFuns.Count; i < len; i++)
+                    {
+                        funcompleteFun = completeFuns[i];
+                        if (funcompleteFun.Target != null)
+                        {
+                            funcompleteFun(req.asset as GameObject, name);
+                        }
+                    }
+                }
+                return true;
+            }
+        }
+        return false;
+    }
+    
+
+    public void Clear()
+    {
+        funcompleteFun = null;
+        progressFun = null;
+        completeFuns.Clear();
+        progressFuns.Clear();
+        partners.Clear();
+        req = null;
+    }
+}
