@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using Data;
 
 /// <summary>
 /// A traffic car that drives along one road, is returned to the pool when it leaves the map and can

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using GameConfigData;
 using UnityEngine;
 
+namespace Data;
+
 /// <summary>
 /// Static player state. Every property setter writes straight to local storage, so assigning a
 /// property persists it.
@@ -139,7 +141,7 @@ class DataServer
         }
     }
 
-    public static void GetMoney(int value, bool isEffect)
+    public static void GetMoney(int value, bool isEffect = true)
     {
         if (isEffect && UI_LoginUI.instance != null)
         {

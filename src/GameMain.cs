@@ -4,6 +4,7 @@ using GameConfigData;
 using ProtoBuf;
 using UnityEngine;
 using UnityEngine.Analytics;
+using Data;
 
 public class GameMain : MonoBehaviour
 {

@@ -22,13 +22,14 @@ public class GameManager : SingletonClass<GameManager>
     public void Init(GameMain main)
     {
         this.main = main;
+        // Created first: traffic spawned by the first UpdatMap already reads the state.
+        gameState = new GameState();
         gameMap = this.main.gameObject.GetComponent<GameMap>();
         // Builds the map around the start position before the car exists, so the first segments
         // are there when the car is spawned.
         gameMap.UpdatMap(MyCar.initPlayerPos);
         //创建自己的车
         ChangeCar();
-        gameState = new GameState();
     }
 
     public void ChangeCar()

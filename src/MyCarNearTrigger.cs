@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Data;
 
 /// <summary>
 /// Follows the player's car each frame and shows exactly one trail object chosen by game state; its

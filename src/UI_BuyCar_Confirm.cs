@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using Data;
 
 public class UI_BuyCar_Confirm:UI_Base{
 	public UIButton u_yesBtn;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Garage screen: cars are shown as a centered scroll list; a car can be used if owned, bought with

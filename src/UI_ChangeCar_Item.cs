@@ -1,4 +1,5 @@
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// One car slot in the garage list, holding both its store entry and its car stats.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// End-of-round summary: score-based coins, an optional double round, the upgrade percentage bonus,

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Bonus coin popup: type 1 is a free upgrade-based reward, type 2 is the offline reward; either

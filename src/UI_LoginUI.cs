@@ -1,4 +1,5 @@
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Start menu screen. Init sets the static instance and OnDestroy clears it, so other code can

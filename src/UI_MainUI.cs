@@ -1,4 +1,5 @@
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// In-race HUD. It shows the banner ad while enabled.
@@ -25,6 +26,7 @@ public class UI_MainUI : UI_Base
         u_screenEvent.onPress = ScreenOnPress;
         u_moneyLabel.text = DataServer.Money.ToString();
         EventDelegate.Add(u_addSpeedBtn.onClick, OnClickBtn);
+        EventDelegate.Add(u_pauseBtn.onClick, OnClickBtn);
 
         u_testLabel.text = testStr;
     }
@@ -104,6 +106,7 @@ public class UI_MainUI : UI_Base
     {
         if (UIButton.current == u_pauseBtn)
         {
+            UIManager.ShowUI("UI/UI_Pause");
         }
         else //大招
         {
