@@ -76,7 +76,7 @@ public class UI_GameOver : UI_Base
             if (DataServer.moneyDoubleRound > 0)
                 DataServer.moneyDoubleRound--;
             UIManager.CloseAllUI();
-            SingletonClass<GameManager>.Instance.ChangeGameState(GameState.StateType.Login);
+            UIManager.ShowUI("UI/UI_LoginUI");
             DataServer.GetMoney(allMoney);
             SingletonClass<GameManager>.Instance.Restart();
         }
