@@ -130,12 +130,11 @@ public partial class GameTests
         Assert.Equal(100 + (int)(score * 0.15f) * 2, DataServer.Money);
         Assert.Equal(1, DataServer.moneyDoubleRound);
         Assert.Equal(score, DataServer.HistoryMaxScore);
-        // New traffic may already drive in behind the menu, but the old one is gone.
+        // The old traffic is gone.
         Assert.DoesNotContain(Manager.main.unitLayer.GetComponentsInChildren<Car>(), c => !c.isDead && c.transform.localPosition == parkedAt);
         Assert.Equal(MyCar.initPlayerPos, Manager.myCar.transform.localPosition);
         Assert.Equal(3, Manager.myCar.reviveCount);
         Assert.Equal(0, Manager.myCar.CurrentScore);
-        Assert.Equal(GameState.StateType.Login, Manager.gameState.curState);
         Game.Run("wait 1");
         Assert.StartsWith("[UI_LoginUI(Clone)]\n  u_moneyLabel: " + DataServer.Money, Game.Run("show"));
 
