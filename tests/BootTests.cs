@@ -9,8 +9,8 @@ public partial class GameTests
     {
         var menu = Game.Labels("UI_LoginUI");
         Assert.Equal("0", menu["u_moneyLabel"]);
-        Assert.Equal("50", menu["u_moneyExpends"]);
-        Assert.Equal("60", menu["u_angerExpends"]);
+        Assert.Equal("100", menu["u_moneyExpends"]);
+        Assert.Equal("120", menu["u_angerExpends"]);
         Assert.Equal("100", menu["u_offLineExpends"]);
         Assert.Equal("Start Sprint", menu["u_fuliname"]);
         Assert.Equal("Double Coin", menu["u_fuliname2"]);

@@ -8,9 +8,9 @@ public partial class GameTests
     {
         Game.Boot();
         DataServer.MoneyLevel = 0;
-        DataServer.Money = 120;
+        DataServer.Money = 150;
         Assert.True(DataServer.MoneyStrengthen());
-        Assert.Equal(70, DataServer.Money);
+        Assert.Equal(50, DataServer.Money);
         Assert.Equal(1, DataServer.MoneyLevel);
         Assert.Equal(DataServer.configData.StrengthenList[0].moneyAdd, DataServer.MoneyLevelAdd);
     }
@@ -20,9 +20,9 @@ public partial class GameTests
     {
         Game.Boot();
         DataServer.AngerLevel = 0;
-        DataServer.Money = 59;
+        DataServer.Money = 119;
         Assert.False(DataServer.AngerStrengthen());
-        Assert.Equal(59, DataServer.Money);
+        Assert.Equal(119, DataServer.Money);
         Assert.Equal(0, DataServer.AngerLevel);
         Assert.Equal(0, DataServer.AngerLevelAdd);
     }

@@ -69,7 +69,7 @@ public partial class GameTests
     {
         DataServer.ReviveItemCount = 0;
         StartRunAndCrash(1);
-        Assert.Contains("Advertisement: video shown", Console(() => Game.Run("tap u_reviveBtn", "wait 0.1")));
+        Assert.Contains("Advertisement: video shown", Game.Printed(() => Game.Run("tap u_reviveBtn", "wait 0.1")));
         Assert.Equal(0, Manager.myCar.reviveCount);
         Assert.Equal(GameState.StateType.Game, Manager.gameState.curState);
         Assert.True(Manager.myCar.dazhao);
@@ -92,7 +92,7 @@ public partial class GameTests
         Game.Run("tap u_enterBtn", "wait 0.2");
         Manager.myCar.baseScore = 987654;
         Manager.myCar.reviveCount = 0;
-        Assert.Contains("分数上传成功", Console(Crash));
+        Assert.Contains("分数上传成功", Game.Printed(Crash));
 
         int coins = (int)(987654 * 0.15f) * 2;
         int total = coins + (int)(coins * bonus * 0.01f);
@@ -106,7 +106,7 @@ public partial class GameTests
         Assert.Equal("Coin ：" + total * 2, Game.Labels("UI_GameOver")["u_allReward"]);
 
         RestartToMenu();
-        Assert.Contains("YOUR_LEADERBOARD_ID: " + Environment.UserName + " 987654", Console(() => Game.Run("tap u_rankBtn")));
+        Assert.Contains("YOUR_LEADERBOARD_ID: " + Environment.UserName + " 987654", Game.Printed(() => Game.Run("tap u_rankBtn")));
         DataServer.MoneyLevel = 0;
     }
 
@@ -143,14 +143,5 @@ public partial class GameTests
         Assert.True(Manager.myCar.speed > 0);
         Game.Run("release u_screenEvent");
         RestartToMenu();
-    }
-
-    static string Console(Action action)
-    {
-        TextWriter was = System.Console.Out;
-        var output = new StringWriter();
-        System.Console.SetOut(output);
-        try { action(); } finally { System.Console.SetOut(was); }
-        return output.ToString();
     }
 }

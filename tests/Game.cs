@@ -58,6 +58,16 @@ public static class Game
         return scene.GetComponentInChildren<T>();
     }
 
+    /// <summary>What the action prints.</summary>
+    public static string Printed(Action action)
+    {
+        TextWriter was = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(was); }
+        return output.ToString();
+    }
+
     /// <summary>Starts the start program in the folder and types the input to it.</summary>
     public static string Start(string folder, string input)
     {

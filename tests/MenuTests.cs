@@ -144,12 +144,7 @@ public partial class GameTests
         Assert.DoesNotContain("u_rankBtn", Block(Game.Run("wait 0.1", "show"), "UI_LoginUI"));
         RankingManager.Instance.GameCenterState = true;
         Assert.Contains("u_rankBtn", Block(Game.Run("wait 0.1", "show"), "UI_LoginUI"));
-        TextWriter console = Console.Out;
-        var printed = new StringWriter();
-        Console.SetOut(printed);
-        Game.Run("tap u_rankBtn");
-        Console.SetOut(console);
-        Assert.Contains("Leaderboard:", printed.ToString());
+        Assert.Contains("Leaderboard:", Game.Printed(() => Game.Run("tap u_rankBtn")));
     }
 
     [Fact]
