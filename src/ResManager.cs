@@ -74,6 +74,7 @@ internal class ResManager : SingletonClass<ResManager> {
             int index = list.Count - 1;
             go = list[index];
             list.RemoveAt(index);
+            go.transform.SetParent(partner, false);
         }
         else if (objPrefab.ContainsKey(value)) {//如果池中没有就重载
             go = GameObject.Instantiate(objPrefab[value], partner) as GameObject;
