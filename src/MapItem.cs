@@ -41,7 +41,6 @@ public class MapItem
                 tempPos.y = 0;
                 GameObject zhiwu = SingletonClass<ResManager>.Instance.GetObj("kongdi_" + type, SingletonClass<GameManager>.Instance.main.groundLayer, 0);
                 zhiwu.transform.localPosition = tempPos;
-                zhiwu.gameObject.name=data.id + "_road" + i;
                 zhiwus.Add(zhiwu);
             }
         }
