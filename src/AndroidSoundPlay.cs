@@ -19,7 +19,7 @@ public class AndroidSoundPlay {
 			SoundPlayForAndroid.GetInstance().ReleaseAllSound();
 			return;
 		}
-		SoundPlayForAndroid.GetInstance().UnloadSound( soundName );
+		SoundPlayForAndroid.GetInstance().UnloadSound( soundType + "/" + soundName );
 	}
 
 	/// <summary>
