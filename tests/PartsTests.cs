@@ -71,16 +71,18 @@ public class PartsRules
     [Fact]
     public void F6_AndroidSoundPlaysAndUnloadsByTypeAndName()
     {
-        Func<string> loaded = () => string.Join(" ", SoundPlayForAndroid.GetInstance().LoadedSounds.OrderBy(k => k));
-        AndroidSoundPlay.PlaySound("hit", "sfx");
-        AndroidSoundPlay.PlaySound("btn", "ui", 0.5f);
-        AndroidSoundPlay.UnLoadSound("sfx", "hit");
-        Assert.Equal("ui/btn", loaded());
-        AndroidSoundPlay.UnLoadSound("ui");
-        AndroidSoundPlay.PlaySound("hit", "sfx");
-        Assert.Equal("sfx/hit", loaded());
-        AndroidSoundPlay.ReleaseAllSound();
-        Assert.Equal("", loaded());
+        string printed = Game.Printed(() =>
+        {
+            AndroidSoundPlay.PlaySound("hit", "sfx");
+            AndroidSoundPlay.PlaySound("btn", "ui", 0.5f);
+            AndroidSoundPlay.UnLoadSound("sfx", "hit");
+            AndroidSoundPlay.UnLoadSound("ui");
+            AndroidSoundPlay.PlaySound("hit", "sfx");
+            AndroidSoundPlay.ReleaseAllSound();
+        });
+        Assert.Equal(new[] { "load sfx/hit", "play sfx/hit at 1", "load ui/btn", "play ui/btn at 0.5", "unload sfx/hit",
+            "unload ui/btn", "load sfx/hit", "play sfx/hit at 1", "unload sfx/hit" },
+            printed.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.Replace("SoundPlayForAndroid: ", "")));
     }
 
     [Fact]

@@ -1,34 +1,32 @@
-// Stand-in for the Android sound plugin (SoundPlayForAndroid): keeps the set of loaded sound keys;
-// no device sound is played here.
+// Stand-in for the Android sound plugin (SoundPlayForAndroid): keeps the set of loaded sound keys
+// and prints what it loads, plays and unloads; no device sound is played here.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class SoundPlayForAndroid
 {
     static SoundPlayForAndroid instance;
-    readonly Dictionary<string, float> loaded = new Dictionary<string, float>();
+    readonly HashSet<string> loaded = new HashSet<string>();
 
     public static SoundPlayForAndroid GetInstance()
     {
         return instance ?? (instance = new SoundPlayForAndroid());
     }
 
-    public IEnumerable<string> LoadedSounds { get { return loaded.Keys; } }
-
     /// <summary>Loads the sound on first use and plays it at the volume.</summary>
     public void PlaySound(string soundKey, float volume, bool isLoad)
     {
-        if (isLoad || loaded.ContainsKey(soundKey)) loaded[soundKey] = volume;
-        Debug.Log("SoundPlayForAndroid: " + soundKey + " at " + volume);
+        if (isLoad && loaded.Add(soundKey)) Debug.Log("SoundPlayForAndroid: load " + soundKey);
+        if (loaded.Contains(soundKey)) Debug.Log("SoundPlayForAndroid: play " + soundKey + " at " + volume);
     }
 
-    public void UnloadSound(string soundName)
+    public void UnloadSound(string soundKey)
     {
-        loaded.Remove(soundName);
+        if (loaded.Remove(soundKey)) Debug.Log("SoundPlayForAndroid: unload " + soundKey);
     }
 
     public void ReleaseAllSound()
     {
-        loaded.Clear();
+        foreach (string soundKey in new List<string>(loaded)) UnloadSound(soundKey);
     }
 }

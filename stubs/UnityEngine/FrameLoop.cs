@@ -13,7 +13,6 @@ namespace UnityEngine
         public const float frameLength = 1f / 60f;
         public static int frameCount { get; internal set; }
         public static float deltaTime { get { return frameLength; } }
-        public static float unscaledDeltaTime { get { return frameLength; } }
         public static float time { get { return frameCount * frameLength; } }
         public static float realtimeSinceStartup { get { return time; } }
         public static float timeScale = 1f;

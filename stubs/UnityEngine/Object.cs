@@ -179,8 +179,6 @@ namespace UnityEngine
                 if (owner != null) FrameLoop.Sync(owner);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -61,7 +61,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         string userName { get; }
         void Authenticate(Action<bool> callback);
     }
@@ -75,12 +74,10 @@ namespace UnityEngine
     {
         class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
             public string userName { get { return Environment.UserName; } }
 
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
                 callback(true);
             }
         }
