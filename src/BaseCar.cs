@@ -33,7 +33,7 @@ public class BaseCar : MonoBehaviour
     {
         stopping = false;
         step = value;
-        speed = step > 0 ? Mathf.Min(speed + step, maxSpeed) : maxSpeed;
+        ApplyStep();
         Move();
     }
 
@@ -45,6 +45,12 @@ public class BaseCar : MonoBehaviour
 
     protected virtual void Move()
     {
+        ApplyStep();
+        transform.localPosition += dir * speed * Time.deltaTime;
+    }
+
+    private void ApplyStep()
+    {
         if (stopping)
         {
             speed = step > 0 ? Mathf.Max(speed - step, 0) : 0;
@@ -53,7 +59,6 @@ public class BaseCar : MonoBehaviour
         {
             speed = step > 0 ? Mathf.Min(speed + step, maxSpeed) : maxSpeed;
         }
-        transform.localPosition += dir * speed * Time.deltaTime;
     }
 
     public virtual void Clear()
