@@ -65,9 +65,6 @@ public partial class GameTests
     public void B2_FreeCoinVideoDoubledCreditedCountedAndSaved()
     {
         Game.Boot();
-        // Level 0 costs are low enough that the random draw can come out below zero.
-        DataServer.MoneyLevel = 2;
-        DataServer.AngerLevel = 2;
         DataServer.Money = 1000;
         DataServer.MoneyReceiveCount = 5;
         Game.Run("tap u_receiveBtn");
@@ -85,8 +82,6 @@ public partial class GameTests
         Assert.Equal(4, DataServer.MoneyReceiveCount);
         Game.Run("wait 2");
         Assert.Equal((1000 + coins).ToString(), Game.Labels("UI_LoginUI")["u_moneyLabel"]);
-        DataServer.MoneyLevel = 0;
-        DataServer.AngerLevel = 0;
     }
 
     [Fact]
