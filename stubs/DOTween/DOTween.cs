@@ -152,8 +152,6 @@ namespace DG.Tweening
         readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
         float lastAppend;
 
-        internal Sequence() { ease = Ease.Linear; }
-
         public Sequence AppendInterval(float interval)
         {
             lastAppend = duration;
@@ -259,7 +257,6 @@ namespace DG.Tweening
             foreach (Tween t in tweens.ToArray())
             {
                 if (!Equals(t.target, targetOrId)) continue;
-                if (complete && !t.complete) t.Goto(t.fullDuration);
                 t.killed = true;
                 tweens.Remove(t);
                 count++;

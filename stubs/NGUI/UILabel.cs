@@ -24,7 +24,7 @@ public class UILabel : UIWidget
         get
         {
             int longest = 0;
-            foreach (string line in mText.Split('\n')) longest = Mathf.Max(longest, line.Length) > longest ? line.Length : longest;
+            foreach (string line in mText.Split('\n')) longest = System.Math.Max(longest, line.Length);
             return Mathf.RoundToInt(longest * mFontSize * 0.5f);
         }
         set { base.width = value; }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get { return frameLength; } }
         public static float time { get { return frameCount * frameLength; } }
         public static float realtimeSinceStartup { get { return time; } }
-        public static float timeScale = 1f;
     }
 
     public static class FrameLoop
