@@ -74,10 +74,11 @@ public class Car : BaseCar
     public static void DoAttackAll()
     {
         // DoAttack on a live car ends in Clear, which removes it from the list. A car that is
-        // already dead is never removed here, so the loop relies on every listed car being alive.
+        // already dead only leaves the list here; its pending removal clears it.
         while (curShowCars.Count > 0)
         {
-            curShowCars[0].DoAttack();
+            if (curShowCars[0].isDead) curShowCars.RemoveAt(0);
+            else curShowCars[0].DoAttack();
         }
     }
 

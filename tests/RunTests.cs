@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Data;
 using UnityEngine;
 using Xunit;
@@ -83,6 +84,9 @@ public partial class GameTests
         FrameLoop.Frame();
         Assert.True(hit.isDead && near.isDead && !far.isDead);
         Assert.Equal(2, Game.Run("show").Split('\n').Count(l => l.Trim() == score));
+        // Smashing every car ends while smashed cars still wait for their removal.
+        Assert.True(Task.Run(Car.DoAttackAll).Wait(5000));
+        Assert.True(far.isDead);
 
         GameManager.Instance.main.isWudi = true;
         Game.Run("wait " + (DataServer.dazhaoTimeLeng - 0.2f));
