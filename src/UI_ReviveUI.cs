@@ -63,6 +63,7 @@ public class UI_ReviveUI : UI_Base
         if (DataServer.ReviveItemCount > 0)
         {
             DataServer.ReviveItemCount--;
+            countdownTweener.Kill();
             Close();
             GameManager.Instance.Revive();
         }
@@ -91,6 +92,7 @@ public class UI_ReviveUI : UI_Base
 
         if (value == "5")
         {
+            countdownTweener.Kill();
             Close();
             GameManager.Instance.Revive();
         }
