@@ -258,6 +258,11 @@ public class UI_LoginUI : UI_Base
         }
         else if (UIButton.current == u_receiveBtn)
         {
+            if (DataServer.MoneyReceiveCount <= 0)
+            {
+                UI_Clew.Show("Receipts Max today.", new Vector3(0, 0, 0), Color.red, 36, false, false);
+                return;
+            }
             GameMain.AddEvent("free_glod", "免费金币");
             GAVidSDKManger.Instance.PlayMV(SDKCallBack);
         }

@@ -82,6 +82,11 @@ public partial class GameTests
         Assert.Equal(4, DataServer.MoneyReceiveCount);
         Game.Run("wait 2");
         Assert.Equal((1000 + coins).ToString(), Game.Labels("UI_LoginUI")["u_moneyLabel"]);
+
+        DataServer.MoneyReceiveCount = 0;
+        Assert.Contains("label: Receipts Max today.", Game.Run("tap u_receiveBtn", "show"));
+        Assert.Equal((0, 1000 + coins), (DataServer.MoneyReceiveCount, DataServer.Money));
+        Assert.DoesNotContain("[UI_GetMoney", Game.Run("show"));
     }
 
     [Fact]
