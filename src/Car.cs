@@ -277,7 +277,7 @@ public class Car : BaseCar
             Invoke("DestroyEffect", 2);
             // Sound 11 is played for type 3 and sound 13 for every other type.
             GameManager.Instance.main.soundManager.PlaySound((SoundManager.SoundType)(effectType == 3 ? 11 : 13), false, 0f);
-            if (effectType >= 3)
+            if (effectType == 1 || effectType >= 3)
             {//大招死亡
                 Remove();
             }

@@ -125,7 +125,7 @@ public partial class GameTests
     {
         Game.Run("tap u_enterBtn", "hold u_screenEvent", "wait 0.2");
         Transform camera = GameManager.Instance.main.gameCamer.transform;
-        Car.CreatCar(1, Player.transform.localPosition + new Vector3(0, 0, 0.8f), Vector3.right, null, 0);
+        Car crashed = Car.CreatCar(1, Player.transform.localPosition + new Vector3(0, 0, 0.8f), Vector3.right, Game.Find<MapItemRoad>(), 0);
         Vector3 at = camera.localPosition;
         FrameLoop.Frame();
         Assert.True(Player.isDead);
@@ -134,6 +134,8 @@ public partial class GameTests
         Assert.True(Playing(c => c == "hit"));
         Game.Run("wait 0.3");
         Assert.Equal(at, camera.localPosition);
+        // The wreck goes once its explosion is placed.
+        Assert.True(crashed.transform.position.x > DataServer.mapMaxX);
         Assert.StartsWith("[UI_ReviveUI", Game.Run("show"));
         Game.Run("wait 5.5");
         Assert.StartsWith("[UI_GameOver", Game.Run("show"));
