@@ -106,9 +106,8 @@ class UILoadData
                 for (int i = 0, len = progressFuns.Count; i < len; i++)
                 {
                     progressFun = progressFuns[i];
-                    // A delegate whose Target is null is skipped, so static methods are never
-                    // called back.
-                    if (progressFun.Target != null)
+                    // A delegate whose Target is null is skipped unless it is a static method.
+                    if (progressFun.Method.IsStatic || progressFun.Target != null)
                     {
                         progressFun(req.progress);
                     }
@@ -121,7 +120,7 @@ class UILoadData
                     for (int i = 0, len = partners.Count; i < len; i++)
                     {
                         partner = partners[i];
-                        if (partner != null)
+                        if (partner != null && req.asset != null)
                         {
                             NGUITools.AddChild(partner, req.asset as GameObject);
                         }
@@ -132,7 +131,7 @@ class UILoadData
                     for (int i = 0, len = completeFuns.Count; i < len; i++)
                     {
                         funcompleteFun = completeFuns[i];
-                        if (funcompleteFun.Target != null)
+                        if (funcompleteFun.Method.IsStatic || funcompleteFun.Target != null)
                         {
                             funcompleteFun(req.asset as GameObject, name);
                         }

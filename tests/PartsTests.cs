@@ -131,7 +131,8 @@ public partial class GameTests
         Game.Boot();
         var go = new GameObject("button");
         UIC_ImgBtn btn = go.AddComponent<UIC_ImgBtn>();
-        btn.cue = NGUITools.AddChild(go, null).AddComponent<UISprite>();
+        btn.cue = new GameObject("cue").AddComponent<UISprite>();
+        btn.cue.transform.parent = go.transform;
         go.SendMessage("OnPress", true);
         Game.Run("wait 0.1");
         Assert.Equal((Vector3.one * 0.9f, 1f), (go.transform.localScale, btn.cue.alpha));
@@ -219,7 +220,21 @@ public partial class GameTests
         ResourcesLoadManager.UILoadCompleteFun a = (obj, url) => got.Add("a " + obj.name), b = (obj, url) => got.Add("b " + url);
         foreach (var fun in new[] { a, b, a }) ResourcesLoadManager.Load("Game/effect/Effect_baozha01", fun);
         Assert.Empty(got);
-        Game.Run("wait 0.1");
-        Assert.Equal(new[] { "a Effect_baozha01", "b Game/effect/Effect_baozha01" }, got);
+        // A static method is called back too; a missing resource gives null and clones nothing.
+        var partner = new GameObject("partner");
+        ResourcesLoadManager.Load("Game/effect/Effect_baozha02", StaticLoaded, partner);
+        ResourcesLoadManager.Load("Game/effect/none", (obj, url) => got.Add("c " + (obj == null)), partner);
+        string printed = Game.Printed(() => Game.Run("wait 0.1"));
+        Assert.Equal(new[] { "a Effect_baozha01", "b Game/effect/Effect_baozha01", "c True" }, got);
+        Assert.Equal(("Game/effect/Effect_baozha02", 1), (staticLoaded, partner.transform.childCount));
+        Assert.DoesNotContain("Exception", printed);
+        Object.Destroy(partner);
+    }
+
+    static string staticLoaded;
+
+    static void StaticLoaded(GameObject obj, string url)
+    {
+        staticLoaded = url;
     }
 }

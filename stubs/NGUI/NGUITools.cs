@@ -8,8 +8,7 @@ public static class NGUITools
     /// and scale, on the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = prefab == null ? new GameObject() : Object.Instantiate(prefab, parent.transform);
-        if (prefab == null) go.transform.SetParent(parent.transform, false);
+        GameObject go = Object.Instantiate(prefab, parent.transform);
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
         go.transform.localScale = Vector3.one;

@@ -43,6 +43,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Transform parent)
         {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original is Component c ? c.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = Cloner.CloneTree(source, map);
