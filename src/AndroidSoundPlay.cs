@@ -40,7 +40,7 @@ public class AndroidSoundPlay {
     public static void PlaySound(string soundName, string soundType, float volume = 1.0f,bool isLoop = false)
 	{
 		// The sound key is "type/name": "sfx" and "hit" give "sfx/hit".
-		SoundPlayForAndroid.GetInstance().PlaySound(soundType + "/" + soundName, volume, true);
+		SoundPlayForAndroid.GetInstance().PlaySound(soundType + "/" + soundName, volume, isLoop);
 	}
 
 }

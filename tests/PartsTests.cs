@@ -77,11 +77,11 @@ public class PartsRules
             AndroidSoundPlay.PlaySound("btn", "ui", 0.5f);
             AndroidSoundPlay.UnLoadSound("sfx", "hit");
             AndroidSoundPlay.UnLoadSound("ui");
-            AndroidSoundPlay.PlaySound("hit", "sfx");
+            AndroidSoundPlay.PlaySound("hit", "sfx", 1, true);
             AndroidSoundPlay.ReleaseAllSound();
         });
         Assert.Equal(new[] { "load sfx/hit", "play sfx/hit at 1", "load ui/btn", "play ui/btn at 0.5", "unload sfx/hit",
-            "unload ui/btn", "load sfx/hit", "play sfx/hit at 1", "unload sfx/hit" },
+            "unload ui/btn", "load sfx/hit", "play sfx/hit at 1 looping", "unload sfx/hit" },
             printed.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.Replace("SoundPlayForAndroid: ", "")));
     }
 

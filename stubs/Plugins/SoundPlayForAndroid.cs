@@ -13,11 +13,11 @@ public class SoundPlayForAndroid
         return instance ?? (instance = new SoundPlayForAndroid());
     }
 
-    /// <summary>Loads the sound on first use and plays it at the volume.</summary>
-    public void PlaySound(string soundKey, float volume, bool isLoad)
+    /// <summary>Loads the sound on first use and plays it at the volume, looping or once.</summary>
+    public void PlaySound(string soundKey, float volume, bool isLoop)
     {
-        if (isLoad && loaded.Add(soundKey)) Debug.Log("SoundPlayForAndroid: load " + soundKey);
-        if (loaded.Contains(soundKey)) Debug.Log("SoundPlayForAndroid: play " + soundKey + " at " + volume);
+        if (loaded.Add(soundKey)) Debug.Log("SoundPlayForAndroid: load " + soundKey);
+        Debug.Log("SoundPlayForAndroid: play " + soundKey + " at " + volume + (isLoop ? " looping" : ""));
     }
 
     public void UnloadSound(string soundKey)
