@@ -28,7 +28,11 @@ public class UISymmetricSprite : UISprite
         }
         set
         {
-            style = value;
+            if (style != value)
+            {
+                style = value;
+                MarkAsChanged();
+            }
         }
     }
 
