@@ -291,17 +291,17 @@ class DataServer
     }
 
     /// <summary>
-    /// Compares only the day of the month, so the same day number in the next month still counts as
-    /// claimed.
+    /// Compares whole days (ticks divided by 864000000000), so the same day number in another month
+    /// is a new day.
     /// </summary>
     private static void InitDayReceive()
     {
         int lastDay = LocalDataSave.GetIntData(LocalDataSave.LastReceiveTime);
-        if (lastDay == DateTime.Now.Day)
+        if (lastDay == (int) (DateTime.Now.Ticks/864000000000))
         {
             return;
         }
-        LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, DateTime.Now.Day);
+        LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, (int) (DateTime.Now.Ticks/864000000000));
         // The refills add to the current counts rather than resetting them.
         ReviveItemCount++;
         FuliReceiveCount += 3;

@@ -8,6 +8,7 @@ using Xunit;
 public partial class GameTests
 {
     static int Minutes => (int)(DateTime.Now.Ticks / 600000000);
+    static int Today => (int)(DateTime.Now.Ticks / 864000000000);
 
     /// <summary>A fresh working folder whose PlayerPrefs.txt holds the given ints.</summary>
     static string Folder(params (string key, int value)[] prefs)
@@ -152,7 +153,7 @@ public partial class GameTests
     {
         Game.Boot();
         int perMinute = DataServer.configData.StrengthenList[1].offlineAdd;
-        string folder = Folder(("Car_Money", 100), ("OffLineLevel", 2), ("OfflineMoney", Minutes - 900), ("LastReceiveTime", DateTime.Now.Day % 28 + 1));
+        string folder = Folder(("Car_Money", 100), ("OffLineLevel", 2), ("OfflineMoney", Minutes - 900), ("LastReceiveTime", Today - 1));
         string output = Game.Start(folder, "wait 2\nshow\ntap u_yesBtn\nwait 2\nshow\n");
         string popup = Block(output, "UI_GetMoney");
         Assert.Contains("u_title: Offline Coin", popup);
@@ -176,7 +177,7 @@ public partial class GameTests
     [Fact]
     public void B7_DailyRefillAddsOnFirstStartOfDayOnly()
     {
-        string folder = Folder(("LastReceiveTime", DateTime.Now.Day % 28 + 1), ("ReviveItemCount", 2), ("ReceiveFuliCount", 1), ("ReceiveMoneyCount", 4));
+        string folder = Folder(("LastReceiveTime", Today - 1), ("ReviveItemCount", 2), ("ReceiveFuliCount", 1), ("ReceiveMoneyCount", 4));
         Assert.StartsWith("[UI_ReviveItem", Game.Start(folder, "wait 2\nshow\n"));
         int[] counts = { Saved(folder, "ReviveItemCount"), Saved(folder, "ReceiveFuliCount"), Saved(folder, "ReceiveMoneyCount") };
         Assert.Equal(new[] { 3, 4, 14 }, counts);
@@ -187,7 +188,7 @@ public partial class GameTests
     [Fact]
     public void B8_ProgressIsTheSameAfterAnotherStart()
     {
-        string folder = Folder(("Car_Money", 5000), ("LastReceiveTime", DateTime.Now.Day));
+        string folder = Folder(("Car_Money", 5000), ("LastReceiveTime", Today));
         string first = Game.Start(folder, "wait 2\ntap u_moneyStrBtn\ntap u_angerStrBtn\ntap u_offLineBtn\ntap u_changeBtn\nwait 1\n"
             + "tap u_rightBtn\nwait 1\ntap UI_ChangeCar/u_changeBtn\ntap u_yesBtn\nwait 1\ntap UI_ChangeCar/u_changeBtn\nwait 1\n"
             + "tap u_enterBtn\nhold u_screenEvent\nwait 40\ntap u_reStartBtn\nwait 2\nshow\ntap u_changeBtn\nwait 1\nshow\n");
