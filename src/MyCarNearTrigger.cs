@@ -101,15 +101,15 @@ public class MyCarNearTrigger : MonoBehaviour {
         }
     }
     void OnTriggerEnter(Collider value) {
-        if (value.gameObject != SingletonClass<GameManager>.Instance.myCar.gameObject) {
+        if (SingletonClass<GameManager>.Instance.myCar != null && value.gameObject != SingletonClass<GameManager>.Instance.myCar.gameObject) {
             Car car = value.transform.GetComponent<Car>();
             if (car != null) {
-                // Cars 6 and 10 are checked separately, so cars 3, 4, 9 and 11 play one horn here
-                // and then a second one from the else branch below.
+                // Each car plays one horn: laba3 or laba4 for cars 3, 4, 9 and 11, laba1 for cars 6
+                // and 10, laba2 or laba3 for the rest.
                 if (car.carId == 3 || car.carId == 4 || car.carId == 9 || car.carId == 11) {
                     SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(UnityEngine.Random.Range(0, 2) == 0 ? SoundManager.SoundType.laba3 : SoundManager.SoundType.laba4);
                 }
-                if (car.carId == 6 || car.carId == 10) {
+                else if (car.carId == 6 || car.carId == 10) {
                     SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.laba1);
                 }
                 else {
