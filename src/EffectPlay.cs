@@ -44,4 +44,12 @@ public class EffectPlay : MonoBehaviour {
     public void Destroy() {
         GameObject.Destroy(gameObject);
     }
+
+    void OnDestroy() {
+        // The material copies made in PlayEffect go with the effect.
+        Renderer[] reders = GetComponentsInChildren<Renderer>(true);
+        for (int i = 0, length = reders.Length; i < length; i++) {
+            GameObject.Destroy(reders[i].material);
+        }
+    }
 }
