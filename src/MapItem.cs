@@ -65,12 +65,12 @@ public class MapItem
                         if (roadIndex < roadObjs.Count)
                         {
                             roadItem = roadObjs[roadIndex];
-                            roadItem.CreatCar();
+                            roadItem.CreatCar(offsetx);
                         }
                         else
                         {
                             roadItem = roadObjs[0];
-                            roadItem.CreatCar();
+                            roadItem.CreatCar(offsetx);
                         }
                     }
                 }
