@@ -107,6 +107,7 @@ public class UI_LoginUI : UI_Base
         instance = null;
         // Stops the delayed pulse tweens that PlayFuliEffect queued on these transforms.
         DG.Tweening.DOTween.Kill(u_fuliBtn.transform, false);
+        DG.Tweening.DOTween.Kill(u_fuliBtn2.transform, false);
         DG.Tweening.DOTween.Kill(u_receiveBtn.transform, false);
     }
 
