@@ -40,9 +40,7 @@ public class UIC_BtnBase: MonoBehaviour
 	}
 	
 	protected virtual void startEffect(){
-		// Kills tweens on transform, but endEffect and OnDestroy kill tweens on target, which may
-		// be another object.
-		DG.Tweening.DOTween.Kill(transform);
+		DG.Tweening.DOTween.Kill(target);
 		Atween.toScale(target,new Vector3(scaleValue,scaleValue,scaleValue),effTime_In,DG.Tweening.Ease.OutQuad);
         // Every press plays the button sound; soundName is not used here.
         SingletonClass<GameManager>.Instance.main.soundManager.PlaySound(SoundManager.SoundType.btn);
