@@ -148,9 +148,10 @@ public class Car : BaseCar
 
     public override void Clear()
     {
-        // A pending delayed Remove must not fire after the object has gone back to the pool and
-        // been reused.
+        // A pending delayed Remove or PlayEffect must not fire after the object has gone back to the
+        // pool and been reused.
         CancelInvoke("Remove");
+        CancelInvoke("PlayEffect");
         base.Clear();
         ResManager.Instance.ReturnObj(name, gameObject, false);
         curShowCars.Remove(this);
@@ -180,7 +181,8 @@ public class Car : BaseCar
         // This is set after scoring so a second hit on the same car scores nothing.
         isDead = true;
         this.effectType = effectType;
-        PlayEffect();
+        if (delay > 0) Invoke("PlayEffect", delay);
+        else PlayEffect();
     }
 
     private void PlayEffect()
