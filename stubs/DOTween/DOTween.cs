@@ -1,8 +1,8 @@
 // Stand-in for DOTween (namespace DG.Tweening): tweens advanced every frame by a hidden behaviour,
 // as DOTween's own does. DOTween.To for float and int, the Transform shortcuts the scripts use,
-// eases, delays, callbacks, From, auto-kill, ChangeValues, Restart, Pause, Play, Kill by target and
-// Sequence with AppendInterval and Join. A tween whose target has been destroyed is dropped, as
-// DOTween's safe mode does.
+// eases, delays, callbacks, From, auto-kill, ChangeValues, Restart, Pause, Play, Kill (a tween, or
+// by target) and Sequence with AppendInterval and Join. A tween whose target has been destroyed is
+// dropped, as DOTween's safe mode does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
