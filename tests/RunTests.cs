@@ -105,7 +105,14 @@ public partial class GameTests
         GameMap map = GameManager.Instance.gameMap;
         Assert.True(map.isNight && !map.light1.activeSelf && map.light2.activeSelf);
         GameManager.Instance.main.isWudi = true;
-        Game.Run("hold u_screenEvent", "wait 6");
+        Game.Run("hold u_screenEvent");
+        // Each live car is lit at random, so the lights are looked for once a second.
+        bool lit = false;
+        for (int second = 0; second < 6; second++)
+        {
+            Game.Run("wait 1");
+            lit |= GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Any(c => !c.isDead && c.transform.Find("npcCheDeng") != null);
+        }
         float z = Player.transform.localPosition.z;
         var shown = Enumerable.Range(0, ground.childCount).Select(ground.GetChild).Where(t => t.position.x < 1000).ToList();
         Assert.Contains(shown, t => t.localPosition.z > z + 3 * DataServer.mapHeight);
@@ -114,7 +121,7 @@ public partial class GameTests
         Assert.Contains(cars, c => c.dir == Vector3.left);
         Assert.Contains(cars, c => c.dir == Vector3.right);
         Assert.All(cars, c => Assert.InRange(c.transform.localPosition.x, -DataServer.mapMaxX - 1, DataServer.mapMaxX + 1));
-        Assert.Contains(cars, c => c.transform.Find("npcCheDeng") != null);
+        Assert.True(lit);
         int objects = ground.childCount;
         EndRun();
         Assert.Equal(objects, ground.childCount);
