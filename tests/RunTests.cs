@@ -106,22 +106,24 @@ public partial class GameTests
         Assert.True(map.isNight && !map.light1.activeSelf && map.light2.activeSelf);
         GameManager.Instance.main.isWudi = true;
         Game.Run("hold u_screenEvent");
-        // Each live car is lit at random, so the lights are looked for once a second.
-        bool lit = false;
+        // A few cars are live at a time, each with a random way and light, so they are looked at
+        // once a second.
+        bool left = false, right = false, lit = false;
         for (int second = 0; second < 6; second++)
         {
             Game.Run("wait 1");
-            lit |= GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Any(c => !c.isDead && c.transform.Find("npcCheDeng") != null);
+            var live = GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Where(c => !c.isDead).ToList();
+            left |= live.Any(c => c.dir == Vector3.left);
+            right |= live.Any(c => c.dir == Vector3.right);
+            lit |= live.Any(c => c.transform.Find("npcCheDeng") != null);
         }
         float z = Player.transform.localPosition.z;
         var shown = Enumerable.Range(0, ground.childCount).Select(ground.GetChild).Where(t => t.position.x < 1000).ToList();
         Assert.Contains(shown, t => t.localPosition.z > z + 3 * DataServer.mapHeight);
         Assert.DoesNotContain(shown, t => t.localPosition.z < z - 2 * DataServer.mapHeight);
         var cars = GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Where(c => !c.isDead).ToList();
-        Assert.Contains(cars, c => c.dir == Vector3.left);
-        Assert.Contains(cars, c => c.dir == Vector3.right);
         Assert.All(cars, c => Assert.InRange(c.transform.localPosition.x, -DataServer.mapMaxX - 1, DataServer.mapMaxX + 1));
-        Assert.True(lit);
+        Assert.True(left && right && lit);
         int objects = ground.childCount;
         EndRun();
         Assert.Equal(objects, ground.childCount);
