@@ -106,7 +106,7 @@ class UILoadData
                 for (int i = 0, len = progressFuns.Count; i < len; i++)
                 {
                     progressFun = progressFuns[i];
-                    // A delegate whose Target is null is skipped unless it is a static method.
+                    // A static method has no Target and is called back too.
                     if (progressFun.Method.IsStatic || progressFun.Target != null)
                     {
                         progressFun(req.progress);
