@@ -297,11 +297,12 @@ class DataServer
     private static void InitDayReceive()
     {
         int lastDay = LocalDataSave.GetIntData(LocalDataSave.LastReceiveTime);
-        if (lastDay == (int) (DateTime.Now.Ticks/864000000000))
+        int today = (int) (DateTime.Now.Ticks/864000000000);
+        if (lastDay == today)
         {
             return;
         }
-        LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, (int) (DateTime.Now.Ticks/864000000000));
+        LocalDataSave.SaveData(LocalDataSave.LastReceiveTime, today);
         // The refills add to the current counts rather than resetting them.
         ReviveItemCount++;
         FuliReceiveCount += 3;
