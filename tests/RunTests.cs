@@ -109,19 +109,19 @@ public partial class GameTests
         // A few cars are live at a time, each with a random way and light, so they are looked at
         // once a second.
         bool left = false, right = false, lit = false;
+        var cars = new System.Collections.Generic.List<Car>();
         for (int second = 0; second < 6; second++)
         {
             Game.Run("wait 1");
-            var live = GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Where(c => !c.isDead).ToList();
-            left |= live.Any(c => c.dir == Vector3.left);
-            right |= live.Any(c => c.dir == Vector3.right);
-            lit |= live.Any(c => c.transform.Find("npcCheDeng") != null);
+            cars = GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Where(c => !c.isDead).ToList();
+            left |= cars.Any(c => c.dir == Vector3.left);
+            right |= cars.Any(c => c.dir == Vector3.right);
+            lit |= cars.Any(c => c.transform.Find("npcCheDeng") != null);
         }
         float z = Player.transform.localPosition.z;
         var shown = Enumerable.Range(0, ground.childCount).Select(ground.GetChild).Where(t => t.position.x < 1000).ToList();
         Assert.Contains(shown, t => t.localPosition.z > z + 3 * DataServer.mapHeight);
         Assert.DoesNotContain(shown, t => t.localPosition.z < z - 2 * DataServer.mapHeight);
-        var cars = GameManager.Instance.main.unitLayer.GetComponentsInChildren<Car>().Where(c => !c.isDead).ToList();
         Assert.All(cars, c => Assert.InRange(c.transform.localPosition.x, -DataServer.mapMaxX - 1, DataServer.mapMaxX + 1));
         Assert.True(left && right && lit);
         int objects = ground.childCount;
