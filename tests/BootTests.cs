@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Data;
 using Xunit;
 
@@ -29,5 +30,9 @@ public partial class GameTests
         string second = Game.Start(folder, "wait 2\nshow\n");
         Assert.DoesNotContain("[UI_ReviveItem", second);
         Assert.Contains("u_moneyLabel: 0", second);
+        // A run started as the menu opens, while the loading screen's tween ends, stays a run.
+        string run = Game.Start(folder, "wait 1\ntap u_enterBtn\nhold u_screenEvent\nwait 2\nshow\n");
+        string speed = run.Split('\n').Single(l => l.StartsWith("  u_speedLabel: "));
+        Assert.True(int.Parse(speed.Substring(16).Replace("KM/H", "")) > 80, speed);
     }
 }

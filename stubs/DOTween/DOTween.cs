@@ -1,8 +1,8 @@
 // Stand-in for DOTween (namespace DG.Tweening): tweens advanced every frame by a hidden behaviour,
 // as DOTween's own does. DOTween.To for float and int, the Transform shortcuts the scripts use,
 // eases, delays, callbacks, From, auto-kill, ChangeValues, Restart, Pause, Play, Kill (a tween, or
-// by target) and Sequence with AppendInterval and Join. A tween whose target has been destroyed is
-// dropped, as DOTween's safe mode does.
+// by target) and Sequence with AppendInterval and Join. A tween whose target, or whose getter's
+// owner, has been destroyed is dropped, as DOTween's safe mode does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,6 +19,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object target;
+        internal UnityEngine.Object owner;
         internal float delay, duration, position;
         internal Ease ease = Ease.OutQuad;
         internal bool autoKill = true, playing = true, started, complete, killed, independentUpdate;
@@ -82,7 +83,7 @@ namespace DG.Tweening
         {
             get
             {
-                return killed || (target is UnityEngine.Object o && !o);
+                return killed || (target is UnityEngine.Object o && !o) || (!ReferenceEquals(owner, null) && !owner);
             }
         }
     }
@@ -235,13 +236,13 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Add(new TweenerCore<float>(() => getter(), v => setter(v), endValue, duration, Lerp));
+            return Add(new TweenerCore<float>(() => getter(), v => setter(v), endValue, duration, Lerp) { owner = getter.Target as UnityEngine.Object });
         }
 
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
             return Add(new TweenerCore<int>(() => getter(), v => setter(v), endValue, duration,
-                (a, b, t) => (int)Math.Round(Lerp(a, b, t))));
+                (a, b, t) => (int)Math.Round(Lerp(a, b, t))) { owner = getter.Target as UnityEngine.Object });
         }
 
         internal static Tweener Vector(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
