@@ -31,13 +31,13 @@ public class Atween
 
     public static Tweener toPosition(Transform target, Vector3 pos, float duration, Ease easeType = Ease.Linear, float delay = 0f, bool isFrom = false, TweenCallback callback = null, bool ingoreTimeScale = false)
     {
-        UIRect rit = target.GetComponent<UIRect>();
-        if (rit && rit.isAnchored)
+        UIRect rect = target.GetComponent<UIRect>();
+        if (rect && rect.isAnchored)
         {
-            UIRect.AnchorPoint ratch1 = rit.leftAnchor;
-            UIRect.AnchorPoint ratch2 = rit.rightAnchor;
-            UIRect.AnchorPoint ratch3 = rit.topAnchor;
-            UIRect.AnchorPoint ratch4 = rit.bottomAnchor;
+            UIRect.AnchorPoint ratch1 = rect.leftAnchor;
+            UIRect.AnchorPoint ratch2 = rect.rightAnchor;
+            UIRect.AnchorPoint ratch3 = rect.topAnchor;
+            UIRect.AnchorPoint ratch4 = rect.bottomAnchor;
             // The anchor targets are dropped so NGUI anchoring does not override the tweened
             // position.
             ratch1.target = ratch2.target = ratch3.target = ratch4.target = null;

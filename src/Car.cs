@@ -247,9 +247,9 @@ public class Car : BaseCar
         Vector3[] path = new Vector3[2];
         Vector3 basePos = transform.localPosition;
         
-        float heigtht = Random.Range(6f, 8f);
-        path[0] = new Vector3(basePos.x, basePos.y + heigtht * 0.5f, basePos.z + heigtht * 0.8f);
-        path[1] = new Vector3(basePos.x, basePos.y + heigtht * 0.45f, basePos.z + heigtht * 1f);
+        float height = Random.Range(6f, 8f);
+        path[0] = new Vector3(basePos.x, basePos.y + height * 0.5f, basePos.z + height * 0.8f);
+        path[1] = new Vector3(basePos.x, basePos.y + height * 0.45f, basePos.z + height * 1f);
         moveTweener = transform.DOPath(path, 0.5f);
         moveTweener.SetEase(Ease.Linear);
 

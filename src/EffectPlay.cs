@@ -14,11 +14,11 @@ public class EffectPlay : MonoBehaviour {
 
         effectPlay.Init(time);
 
-        Renderer[] reders = go.GetComponentsInChildren<Renderer>(true);
-        for (int i = 0, length = reders.Length; i < length; i++) {
+        Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0, length = renderers.Length; i < length; i++) {
             // Accessing .material creates a per-renderer material copy so the render queue change
             // touches only this instance.
-            reders[i].material.renderQueue = renderQueue;
+            renderers[i].material.renderQueue = renderQueue;
         }
 
         return effectPlay;
@@ -47,9 +47,9 @@ public class EffectPlay : MonoBehaviour {
 
     void OnDestroy() {
         // The material copies made in PlayEffect go with the effect.
-        Renderer[] reders = GetComponentsInChildren<Renderer>(true);
-        for (int i = 0, length = reders.Length; i < length; i++) {
-            GameObject.Destroy(reders[i].material);
+        Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
+        for (int i = 0, length = renderers.Length; i < length; i++) {
+            GameObject.Destroy(renderers[i].material);
         }
     }
 }

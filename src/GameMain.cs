@@ -104,8 +104,8 @@ public class GameMain : MonoBehaviour
     public static void AddEvent(string key, string info)
     {
         string eventKey = key;
-        var analyticsKey = new System.Collections.Generic.Dictionary<string, object>();
-        analyticsKey.Add("info", info);
-        Analytics.CustomEvent(eventKey, analyticsKey);
+        var eventData = new System.Collections.Generic.Dictionary<string, object>();
+        eventData.Add("info", info);
+        Analytics.CustomEvent(eventKey, eventData);
     }
 }

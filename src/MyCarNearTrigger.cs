@@ -16,8 +16,8 @@ public class MyCarNearTrigger : MonoBehaviour {
 
 
     private GameObject curShow;
-    private bool isAAA = false;
-    private float floatValue = 0;
+    private bool isEndBurstPlayed = false;
+    private float sinceDazhaoEnd = 0;
 
     void Awake() {
         curShow = tuowei;
@@ -53,7 +53,7 @@ public class MyCarNearTrigger : MonoBehaviour {
         // effect again.
         if (curShow != go && curShow != null) {
             if (curShow == tuoweiDazhao)
-                isAAA = false;
+                isEndBurstPlayed = false;
             curShow.gameObject.SetActive(false);
         }
 
@@ -67,10 +67,10 @@ public class MyCarNearTrigger : MonoBehaviour {
         if (tuoweiDazhao.activeSelf) {
             // Seconds relative to the end of dazhao: with dazhaoTimeLeng 5 and 4.95 s elapsed the
             // value is -0.05, which passes the -0.1 threshold.
-            floatValue = Time.realtimeSinceStartup - SingletonClass<GameManager>.Instance.myCar.dazhaoStartTime - DataServer.dazhaoTimeLeng;
+            sinceDazhaoEnd = Time.realtimeSinceStartup - SingletonClass<GameManager>.Instance.myCar.dazhaoStartTime - DataServer.dazhaoTimeLeng;
             // The burst effect plays once, about 0.1 s before dazhao ends, and lives for 2 s.
-            if (!isAAA && floatValue > -0.1f) {
-                isAAA = true;
+            if (!isEndBurstPlayed && sinceDazhaoEnd > -0.1f) {
+                isEndBurstPlayed = true;
                 EffectPlay.PlayEffect(
                       "Effect_tuowei(dazhao)_03",
                       2,
@@ -82,7 +82,7 @@ public class MyCarNearTrigger : MonoBehaviour {
             }
             // Flashing is shown during the last 2 seconds of dazhao and past its end while the
             // dazhao trail stays visible.
-            shanshuo.gameObject.SetActive(floatValue > -2);
+            shanshuo.gameObject.SetActive(sinceDazhaoEnd > -2);
         }
         else {
             shanshuo.gameObject.SetActive(false);

@@ -29,11 +29,11 @@ public class ResourcesLoadManager
         if (req == null)
         {
             // A pooled request object is reused from the end of the free list.
-            int tiaoshu = freeLoadDatas.Count - 1;
-            if(tiaoshu >= 0)
+            int lastIndex = freeLoadDatas.Count - 1;
+            if(lastIndex >= 0)
             {
-                req = freeLoadDatas[tiaoshu];
-                freeLoadDatas.RemoveAt(tiaoshu);
+                req = freeLoadDatas[lastIndex];
+                freeLoadDatas.RemoveAt(lastIndex);
             }else
             {
                 req = new UILoadData();
@@ -55,26 +55,26 @@ public class ResourcesLoadManager
         req.Load();
     }
 
-    static int countInt = 0;
-    static UILoadData fUpdateData;
+    static int updateIndex = 0;
+    static UILoadData updateData;
     //最重要的更新显示
     public static void Update()
     {
-        countInt = 0;
-        while (loadingReqList.Count > countInt)
+        updateIndex = 0;
+        while (loadingReqList.Count > updateIndex)
         {
-            fUpdateData = loadingReqList[countInt];
-            // An entry that finishes is removed without advancing countInt, so the next entry is
-            // checked at the same index.
-            if (fUpdateData.CheackLoadProgress())
+            updateData = loadingReqList[updateIndex];
+            // An entry that finishes is removed without advancing updateIndex, so the next entry
+            // is checked at the same index.
+            if (updateData.CheackLoadProgress())
             {
-                fUpdateData.Clear();
-                freeLoadDatas.Add(fUpdateData);
-                loadingReqList.RemoveAt(countInt);
+                updateData.Clear();
+                freeLoadDatas.Add(updateData);
+                loadingReqList.RemoveAt(updateIndex);
             }
             else
             {
-                countInt++;
+                updateIndex++;
             }
         }
     }
@@ -84,7 +84,7 @@ class UILoadData
 {
     public string name;
     public ResourceRequest req;
-    ResourcesLoadManager.UILoadCompleteFun funcompleteFun;
+    ResourcesLoadManager.UILoadCompleteFun completeFun;
     ResourcesLoadManager.UILoadProgressFun progressFun;
     GameObject partner;
 
@@ -130,10 +130,10 @@ class UILoadData
                 {
                     for (int i = 0, len = completeFuns.Count; i < len; i++)
                     {
-                        funcompleteFun = completeFuns[i];
-                        if (funcompleteFun.Method.IsStatic || funcompleteFun.Target != null)
+                        completeFun = completeFuns[i];
+                        if (completeFun.Method.IsStatic || completeFun.Target != null)
                         {
-                            funcompleteFun(req.asset as GameObject, name);
+                            completeFun(req.asset as GameObject, name);
                         }
                     }
                 }
@@ -146,7 +146,7 @@ class UILoadData
 
     public void Clear()
     {
-        funcompleteFun = null;
+        completeFun = null;
         progressFun = null;
         completeFuns.Clear();
         progressFuns.Clear();

@@ -9,37 +9,37 @@ public class UIManager
 	static Dictionary<string,UI_Base> curShowUI = new Dictionary<string, UI_Base>();
     public static UI_Base ShowUI(string url)
     {
-		UI_Base ib;
-		if(curShowUI.TryGetValue(url,out ib)){
+		UI_Base ui;
+		if(curShowUI.TryGetValue(url,out ui)){
 			// A live instance means the UI is already open and callers get null; a destroyed one
 			// left a stale entry that is cleared before reopening.
-			if(ib!=null){
+			if(ui!=null){
 				return null;	
 			}else{
 				curShowUI.Remove(url);	
 			}
 		}
-		ib = (NGUITools.AddChild(SingletonClass<GameManager>.Instance.main.uiRoot.gameObject,Resources.Load(url) as GameObject).GetComponent<UI_Base>());
-		ib.Init();
-		curShowUI.Add(url,ib);
-        return ib;
+		ui = (NGUITools.AddChild(SingletonClass<GameManager>.Instance.main.uiRoot.gameObject,Resources.Load(url) as GameObject).GetComponent<UI_Base>());
+		ui.Init();
+		curShowUI.Add(url,ui);
+        return ui;
     }
 	
 	public static void CloseUI(string url){
-		UI_Base ib;
-		if(curShowUI.TryGetValue(url,out ib)){
-			ib.Close();
+		UI_Base ui;
+		if(curShowUI.TryGetValue(url,out ui)){
+			ui.Close();
 			curShowUI.Remove(url);
 		}	
 	}
 
     public static void CloseAllUI()
     {
-        foreach(var dic in curShowUI)
+        foreach(var pair in curShowUI)
         {
-            if(dic.Value != null && dic.Value.gameObject != null)
+            if(pair.Value != null && pair.Value.gameObject != null)
             {
-                dic.Value.Close();
+                pair.Value.Close();
             }
         }
         curShowUI.Clear();

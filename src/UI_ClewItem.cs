@@ -12,7 +12,7 @@ public class UI_ClewItem : MonoBehaviour
     public CompleteCallBack completeFun;
 
     private Tweener tweener;
-    private Tweener tweenerAl;
+    private Tweener tweenerAlpha;
 
     private Vector3 movePos = Vector3.zero;
 
@@ -30,8 +30,8 @@ public class UI_ClewItem : MonoBehaviour
             tweener = Atween.toPosition(transform, movePos, 1, Ease.Linear, 0, false, TweenerComplete);
             // Tweens are kept alive and restarted on reuse instead of being created for each show.
             tweener.SetAutoKill(false);
-            tweenerAl = Atween.toAlpha(transform, 0, 0.4f, null, false, 0.5f);
-            tweenerAl.SetAutoKill(false);
+            tweenerAlpha = Atween.toAlpha(transform, 0, 0.4f, null, false, 0.5f);
+            tweenerAlpha.SetAutoKill(false);
         }
         else
         {
@@ -40,8 +40,8 @@ public class UI_ClewItem : MonoBehaviour
             tweener.Restart(true);
             // Starts the fade from the current alpha, which after a finished run is 0, so the
             // notice may stay hidden on reuse.
-            tweenerAl.ChangeValues(label.alpha, 0);
-            tweenerAl.Restart(true);
+            tweenerAlpha.ChangeValues(label.alpha, 0);
+            tweenerAlpha.Restart(true);
         }
 
     }

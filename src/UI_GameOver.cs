@@ -49,7 +49,7 @@ public class UI_GameOver : UI_Base
 
 		RankingManager.Instance.ReportScore(SingletonClass<GameManager>.Instance.myCar.CurrentScore,
             "YOUR_LEADERBOARD_ID", 
-            (statr)=> { Debug.Log(statr ? "分数上传成功" : "分数上传失败"); });
+            (success)=> { Debug.Log(success ? "分数上传成功" : "分数上传失败"); });
     }
 
     private void OnClickBtn()

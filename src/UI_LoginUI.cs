@@ -418,10 +418,10 @@ public class UI_LoginUI : UI_Base
         btn.hover = new Color(0f, 1f, 1f);
         btn.pressed = new Color(0f, 1f, 1f);
 
-        UISprite[] us = btn.GetComponentsInChildren<UISprite>();
-        for (int i = 0; i < us.Length; i++)
+        UISprite[] sprites = btn.GetComponentsInChildren<UISprite>();
+        for (int i = 0; i < sprites.Length; i++)
         {
-            us[i].color = new Color(0f, 1f, 1f);
+            sprites[i].color = new Color(0f, 1f, 1f);
         }
     }
 
