@@ -34,13 +34,9 @@ public class Atween
         UIRect rect = target.GetComponent<UIRect>();
         if (rect && rect.isAnchored)
         {
-            UIRect.AnchorPoint ratch1 = rect.leftAnchor;
-            UIRect.AnchorPoint ratch2 = rect.rightAnchor;
-            UIRect.AnchorPoint ratch3 = rect.topAnchor;
-            UIRect.AnchorPoint ratch4 = rect.bottomAnchor;
             // The anchor targets are dropped so NGUI anchoring does not override the tweened
             // position.
-            ratch1.target = ratch2.target = ratch3.target = ratch4.target = null;
+            rect.leftAnchor.target = rect.rightAnchor.target = rect.topAnchor.target = rect.bottomAnchor.target = null;
         }
 
         // The final true makes DOLocalMove snap to whole-number positions.

@@ -119,10 +119,8 @@ public class Car : BaseCar
 
     public static void RemoveCarByRange(Vector3 pos, float range)
     {
-        Car c;
         for (int i = 0; i < curShowCars.Count; i++)
         {
-            c = curShowCars[i];
             if (Vector3.Distance(pos, curShowCars[i].transform.localPosition) < range)
             {
                 curShowCars[i].Clear();

@@ -78,8 +78,7 @@ class DataServer
             LocalDataSave.SaveData(LocalDataSave.OffLineLevel, _OffLineLevel);
             if (_OffLineLevel > 0)
             {
-                var temp = configData.StrengthenList[_OffLineLevel - 1];
-                OfflineLevelAdd = temp.offlineAdd;
+                OfflineLevelAdd = configData.StrengthenList[_OffLineLevel - 1].offlineAdd;
             }
             else
             {
@@ -97,8 +96,7 @@ class DataServer
             LocalDataSave.SaveData(LocalDataSave.MoneyLevel, _MoneyLevel);
             if (_MoneyLevel > 0)
             {
-                var temp = configData.StrengthenList[_MoneyLevel - 1];
-                MoneyLevelAdd = temp.moneyAdd;
+                MoneyLevelAdd = configData.StrengthenList[_MoneyLevel - 1].moneyAdd;
             }
             else
             {
@@ -116,8 +114,7 @@ class DataServer
             LocalDataSave.SaveData(LocalDataSave.AngerLevel, _AngerLevel);
             if (_AngerLevel > 0)
             {
-                var temp = configData.StrengthenList[_AngerLevel - 1];
-                AngerLevelAdd = temp.angerAdd;
+                AngerLevelAdd = configData.StrengthenList[_AngerLevel - 1].angerAdd;
             }
             else
             {

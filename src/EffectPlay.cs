@@ -7,7 +7,7 @@ public class EffectPlay : MonoBehaviour {
     /// callers must pass a scale for the effect to be visible.
     /// </summary>
     public static EffectPlay PlayEffect(string name, float time, Transform partner, Vector3 pos, Vector3 scal = default(Vector3), int renderQueue = 3000) {
-        GameObject go = GameObject.Instantiate(Resources.Load("Game/effect/" + name) as GameObject, partner) as GameObject;
+        GameObject go = GameObject.Instantiate(Resources.Load("Game/effect/" + name) as GameObject, partner);
         go.transform.localScale = scal;
         go.transform.localPosition = pos;
         EffectPlay effectPlay = go.AddComponent<EffectPlay>();

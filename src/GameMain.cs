@@ -103,9 +103,8 @@ public class GameMain : MonoBehaviour
     /// </summary>
     public static void AddEvent(string key, string info)
     {
-        string eventKey = key;
         var eventData = new System.Collections.Generic.Dictionary<string, object>();
         eventData.Add("info", info);
-        Analytics.CustomEvent(eventKey, eventData);
+        Analytics.CustomEvent(key, eventData);
     }
 }

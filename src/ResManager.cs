@@ -77,7 +77,7 @@ internal class ResManager : SingletonClass<ResManager> {
             go.transform.SetParent(partner, false);
         }
         else if (objPrefab.ContainsKey(value)) {//如果池中没有就重载
-            go = GameObject.Instantiate(objPrefab[value], partner) as GameObject;
+            go = GameObject.Instantiate(objPrefab[value], partner);
             // The layer is only set on fresh instances, so pooled objects keep whatever layer they
             // had.
             go.layer = layer;
