@@ -275,8 +275,8 @@ public class Car : BaseCar
             Effect = GameObject.Instantiate(obj, transform.parent);
             Effect.transform.position = transform.position;
             Invoke("DestroyEffect", 2);
-            // Sound 11 is played for type 3 and sound 13 for every other type.
-            GameManager.Instance.main.soundManager.PlaySound((SoundManager.SoundType)(effectType == 3 ? 11 : 13), false, 0f);
+            // zhuanghui is played for type 3 and dazaobaoza for every other type.
+            GameManager.Instance.main.soundManager.PlaySound(effectType == 3 ? SoundManager.SoundType.zhuanghui : SoundManager.SoundType.dazaobaoza, false, 0f);
             if (effectType == 1 || effectType >= 3)
             {//大招死亡
                 Remove();

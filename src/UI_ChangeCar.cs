@@ -213,7 +213,7 @@ public class UI_ChangeCar:UI_Base
                     {
                         //判断钱够不够
                         curCardata = curSelectItem.carData;
-                        if(curSelectItem.carData.expendType == 1)
+                        if(curSelectItem.carData.expendType == (int)DataServer.PropType.money)
                         {
                             //直接购买
 
@@ -272,14 +272,14 @@ public class UI_ChangeCar:UI_Base
         }
         else
         {
-            if (curSelectItem.carData.expendType == 1)
+            if (curSelectItem.carData.expendType == (int)DataServer.PropType.money)
             {
                 u_btnInfo.text = "Buy";
                 u_expendMoney.gameObject.SetActive(true);
                 u_expendMoney.text = curSelectItem.carData.expendValue.ToString();
                 u_expendMoney.MakePixelPerfect();
-                // Inside the expendType == 1 branch this always picks "UI_zhu03".
-                u_expendIcon.spriteName = curSelectItem.carData.expendType == 2 ? "UI_shop07" : "UI_zhu03";
+                // Inside the money branch this always picks "UI_zhu03".
+                u_expendIcon.spriteName = curSelectItem.carData.expendType == (int)DataServer.PropType.advertisement ? "UI_shop07" : "UI_zhu03";
                 // Places the currency icon left of the price label, half the label width plus 25
                 // units from its center, so it follows the text length.
                 u_expendIcon.transform.localPosition = new Vector3(-u_expendMoney.width * 0.5f - 25, u_expendMoney.transform.localPosition.y);
@@ -289,7 +289,7 @@ public class UI_ChangeCar:UI_Base
             }
             else
             {
-                u_expendIcon.spriteName = curSelectItem.carData.expendType == 2 ? "UI_shop07" : "UI_zhu03";
+                u_expendIcon.spriteName = curSelectItem.carData.expendType == (int)DataServer.PropType.advertisement ? "UI_shop07" : "UI_zhu03";
                 u_expendIcon.gameObject.SetActive(false);
                 u_expendMoney.gameObject.SetActive(false);
                 u_changeBtn.gameObject.SetActive(false);
