@@ -8,7 +8,7 @@ public class LocalDataSave
     public static string HistoryMaxScore = "Car_HistoryMaxScore";
     public static string Money = "Car_Money";
     public static string LastSelectCar = "Car_LastSelectCar";
-    public static string BugCarIds = "BugCarIds";
+    public static string BuyCarIds = "BugCarIds";
     public static string MoneyLevel = "MoneyAddmul";
     public static string AngerLevel = "AngerAddmul";
     public static string LastReceiveTime = "LastReceiveTime";

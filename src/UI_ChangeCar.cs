@@ -82,13 +82,13 @@ public class UI_ChangeCar:UI_Base
     {
         // Owned car ids are one comma-terminated string, e.g. "1,3,"; the trailing comma keeps
         // "1," from matching inside "11,".
-        string ids = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
+        string ids = LocalDataSave.GetStringData(LocalDataSave.BuyCarIds);
         // The car in use is always recorded as owned, so it stays owned even if it never went
         // through Buy.
         if(ids.IndexOf(DataServer.MyCarData.id + ",") == -1)
         {
             ids = ids + DataServer.MyCarData.id + ",";
-            LocalDataSave.SaveData(LocalDataSave.BugCarIds, ids);
+            LocalDataSave.SaveData(LocalDataSave.BuyCarIds, ids);
         }
         var datas = DataServer.configData.CarStoreList;
         // Becomes true after the first unowned car, so every car after it is shown locked; that
@@ -308,11 +308,11 @@ public class UI_ChangeCar:UI_Base
         GameMain.AddEvent("bugcar_" + curCardata.carId, "Buy Car");
         UI_Clew.Show("Buy success！", new Vector3(0, -200, 0), Color.green);
 
-        string ids = LocalDataSave.GetStringData(LocalDataSave.BugCarIds);
+        string ids = LocalDataSave.GetStringData(LocalDataSave.BuyCarIds);
         if (ids.IndexOf(curCardata.carId + ",") == -1)
         {
             ids = ids + curCardata.carId + ",";
-            LocalDataSave.SaveData(LocalDataSave.BugCarIds, ids);
+            LocalDataSave.SaveData(LocalDataSave.BuyCarIds, ids);
         }
         if(_instance!=null)
         {

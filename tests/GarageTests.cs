@@ -7,7 +7,7 @@ public partial class GameTests
     static void OpenGarage(string owned, int money, int right)
     {
         Game.Boot();
-        LocalDataSave.SaveData(LocalDataSave.BugCarIds, owned);
+        LocalDataSave.SaveData(LocalDataSave.BuyCarIds, owned);
         DataServer.Money = money;
         Game.Run("tap u_changeBtn", "wait 0.2");
         for (int i = 0; i < right; i++) Game.Run("tap u_rightBtn");
@@ -19,7 +19,7 @@ public partial class GameTests
         Game.Run("tap UI_ChangeCar/u_closeBtn", "wait 1.5");
         Assert.DoesNotContain("[UI_ChangeCar", Game.Run("show"));
         Assert.Equal(4, DataServer.MyCarData.id);
-        LocalDataSave.SaveData(LocalDataSave.BugCarIds, "4,");
+        LocalDataSave.SaveData(LocalDataSave.BuyCarIds, "4,");
         DataServer.Money = 0;
     }
 
@@ -76,7 +76,7 @@ public partial class GameTests
         Assert.Equal(500, DataServer.Money);
         Assert.Equal("Buy success！", Game.Labels("UI_Clew")["label"]);
         Assert.Equal("use", Game.Labels("UI_ChangeCar")["u_btnInfo"]);
-        Assert.Equal("4,1,", LocalDataSave.GetStringData(LocalDataSave.BugCarIds));
+        Assert.Equal("4,1,", LocalDataSave.GetStringData(LocalDataSave.BuyCarIds));
         Game.Run("tap u_rightBtn", "wait 1.5", "tap UI_ChangeCar/u_changeBtn");
         Assert.Equal("800", Game.Labels("UI_ChangeCar")["u_expendMoney"]);
         Assert.Equal("coin not enough！", Game.Labels("UI_Clew")["label"]);
@@ -104,7 +104,7 @@ public partial class GameTests
         Game.Run("tap u_mvBtn", "wait 0.2");
         Assert.Equal("Buy success！", Game.Labels("UI_Clew")["label"]);
         Assert.Equal("use", Game.Labels("UI_ChangeCar")["u_btnInfo"]);
-        Assert.Equal("4,1,2,3,", LocalDataSave.GetStringData(LocalDataSave.BugCarIds));
+        Assert.Equal("4,1,2,3,", LocalDataSave.GetStringData(LocalDataSave.BuyCarIds));
         CloseGarage();
     }
 }
