@@ -5,7 +5,7 @@ using Data;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The run (issue 6): from the menu's u_enterBtn to the end of the run, back at the menu.</summary>
+/// <summary>The run: from the menu's u_enterBtn to the end of the run, back at the menu.</summary>
 public partial class GameTests
 {
     static MyCar Player { get { return GameManager.Instance.myCar; } }
