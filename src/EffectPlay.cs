@@ -6,9 +6,9 @@ public class EffectPlay : MonoBehaviour {
     /// Loads and instantiates on every call without pooling. A default scale is Vector3.zero, so
     /// callers must pass a scale for the effect to be visible.
     /// </summary>
-    public static EffectPlay PlayEffect(string name, float time, Transform partner, Vector3 pos, Vector3 scal = default(Vector3), int renderQueue = 3000) {
-        GameObject go = GameObject.Instantiate(Resources.Load("Game/effect/" + name) as GameObject, partner);
-        go.transform.localScale = scal;
+    public static EffectPlay PlayEffect(string name, float time, Transform parent, Vector3 pos, Vector3 scale = default(Vector3), int renderQueue = 3000) {
+        GameObject go = GameObject.Instantiate(Resources.Load("Game/effect/" + name) as GameObject, parent);
+        go.transform.localScale = scale;
         go.transform.localPosition = pos;
         EffectPlay effectPlay = go.AddComponent<EffectPlay>();
 

@@ -65,7 +65,7 @@ internal class ResManager : SingletonClass<ResManager> {
 
 
     //取得一个对象
-    public GameObject GetObj(string value, Transform partner = null, int layer = 0) {
+    public GameObject GetObj(string value, Transform parent = null, int layer = 0) {
         GameObject go = null;
         List<GameObject> list;
         //如果有池中有对象就取出
@@ -74,10 +74,10 @@ internal class ResManager : SingletonClass<ResManager> {
             int index = list.Count - 1;
             go = list[index];
             list.RemoveAt(index);
-            go.transform.SetParent(partner, false);
+            go.transform.SetParent(parent, false);
         }
         else if (objPrefab.ContainsKey(value)) {//如果池中没有就重载
-            go = GameObject.Instantiate(objPrefab[value], partner);
+            go = GameObject.Instantiate(objPrefab[value], parent);
             // The layer is only set on fresh instances, so pooled objects keep whatever layer they
             // had.
             go.layer = layer;

@@ -11,7 +11,7 @@ public class ResourcesLoadManager
     public delegate void UILoadCompleteFun(GameObject obj,string url);
     public delegate void UILoadProgressFun(float value);
 
-    public static void Load(string name, UILoadCompleteFun completeFun, GameObject partner = null, UILoadProgressFun progressFun = null)
+    public static void Load(string name, UILoadCompleteFun completeFun, GameObject parent = null, UILoadProgressFun progressFun = null)
     {
         // Without a completion callback no load is started at all.
         if (completeFun == null) return;
@@ -50,7 +50,7 @@ public class ResourcesLoadManager
             req.progressFuns.Add(progressFun);
         }
 
-        if (partner != null) req.partners.Add(partner);
+        if (parent != null) req.parents.Add(parent);
         // Load starts again even when a request with the same name is already pending.
         req.Load();
     }
@@ -86,9 +86,9 @@ class UILoadData
     public ResourceRequest req;
     ResourcesLoadManager.UILoadCompleteFun completeFun;
     ResourcesLoadManager.UILoadProgressFun progressFun;
-    GameObject partner;
+    GameObject parent;
 
-    public List<GameObject> partners = new List<GameObject>();
+    public List<GameObject> parents = new List<GameObject>();
     public List<ResourcesLoadManager.UILoadCompleteFun> completeFuns = new List<ResourcesLoadManager.UILoadCompleteFun>();
     public List<ResourcesLoadManager.UILoadProgressFun> progressFuns = new List<ResourcesLoadManager.UILoadProgressFun>();
 
@@ -115,14 +115,14 @@ class UILoadData
             }
             if (req.isDone && req.progress >= 1f)
             {
-                if (partners.Count > 0)
+                if (parents.Count > 0)
                 {
-                    for (int i = 0, len = partners.Count; i < len; i++)
+                    for (int i = 0, len = parents.Count; i < len; i++)
                     {
-                        partner = partners[i];
-                        if (partner != null && req.asset != null)
+                        parent = parents[i];
+                        if (parent != null && req.asset != null)
                         {
-                            NGUITools.AddChild(partner, req.asset as GameObject);
+                            NGUITools.AddChild(parent, req.asset as GameObject);
                         }
                     }
                 }
@@ -150,7 +150,7 @@ class UILoadData
         progressFun = null;
         completeFuns.Clear();
         progressFuns.Clear();
-        partners.Clear();
+        parents.Clear();
         req = null;
     }
 }

@@ -221,14 +221,14 @@ public partial class GameTests
         foreach (var fun in new[] { a, b, a }) ResourcesLoadManager.Load("Game/effect/Effect_baozha01", fun);
         Assert.Empty(got);
         // A static method is called back too; a missing resource gives null and clones nothing.
-        var partner = new GameObject("partner");
-        ResourcesLoadManager.Load("Game/effect/Effect_baozha02", StaticLoaded, partner);
-        ResourcesLoadManager.Load("Game/effect/none", (obj, url) => got.Add("c " + (obj == null)), partner);
+        var parent = new GameObject("parent");
+        ResourcesLoadManager.Load("Game/effect/Effect_baozha02", StaticLoaded, parent);
+        ResourcesLoadManager.Load("Game/effect/none", (obj, url) => got.Add("c " + (obj == null)), parent);
         string printed = Game.Printed(() => Game.Run("wait 0.1"));
         Assert.Equal(new[] { "a Effect_baozha01", "b Game/effect/Effect_baozha01", "c True" }, got);
-        Assert.Equal(("Game/effect/Effect_baozha02", 1), (staticLoaded, partner.transform.childCount));
+        Assert.Equal(("Game/effect/Effect_baozha02", 1), (staticLoaded, parent.transform.childCount));
         Assert.DoesNotContain("Exception", printed);
-        Object.Destroy(partner);
+        Object.Destroy(parent);
     }
 
     static string staticLoaded;
