@@ -30,7 +30,7 @@ public class UI_ReviveUI : UI_Base
         // to GameOver.
         countdownTweener = DG.Tweening.DOTween.To(() => u_countdownbar.fillAmount, x => u_countdownbar.fillAmount = x, 0, countTime);
         countdownTweener.OnComplete(OnClickCancel);
-        countdownTweener.OnUpdate(OnUpdateCountCount);
+        countdownTweener.OnUpdate(OnUpdateCountdown);
 
         if (DataServer.ReviveItemCount > 0)
         {
@@ -48,7 +48,7 @@ public class UI_ReviveUI : UI_Base
     /// <summary>
     /// 更新计时器
     /// </summary>
-    void OnUpdateCountCount()
+    void OnUpdateCountdown()
     {
         // The label is rounded up from the remaining fill: 0.41 × 5 = 2.05 shows 3.
         u_countdown.text = Mathf.CeilToInt(u_countdownbar.fillAmount * countTime).ToString();
