@@ -232,7 +232,7 @@ namespace DG.Tweening
             }
         }
 
-        static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
+        internal static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
@@ -328,7 +328,7 @@ namespace DG.Tweening
                     }
                     left -= len;
                 }
-            }, 1f, duration, (a, b, t) => a + (b - a) * t) { target = target });
+            }, 1f, duration, DOTween.Lerp) { target = target });
         }
     }
 }
