@@ -73,7 +73,7 @@ namespace UnityEngine
             {
                 if (now.Contains(pair)) continue;
                 touching.Remove(pair);
-                if (pair.Item1.Live && pair.Item2.Live) Notify(pair, "OnTriggerExit");
+                Notify(pair, "OnTriggerExit");
             }
         }
 
